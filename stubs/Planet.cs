@@ -1,0 +1,4 @@
+// Stand-in: RimWorld.Planet, which the mod imports.
+namespace RimWorld.Planet;
+
+class WorldObject { }
