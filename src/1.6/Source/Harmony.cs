@@ -23,13 +23,13 @@ namespace QuestExpirationCriticalAlert
         {
             get
             {
-                float num = Pulser.PulseBrightness(0.5f, Pulser.PulseBrightness(0.5f, 0.6f));
-                return new Color(num, num, num) * Color.gray;
+                float brightness = Pulser.PulseBrightness(0.5f, Pulser.PulseBrightness(0.5f, 0.6f));
+                return new Color(brightness, brightness, brightness) * Color.gray;
             }
         }
 
-        private Quest tempQuest;
-        private bool ticked;
+        private Quest lastQuest;
+        private bool reminded;
 
         private Quest QuestExpiring
         {
@@ -41,17 +41,17 @@ namespace QuestExpirationCriticalAlert
                          orderby q.ticksUntilAcceptanceExpiry
                          select q).FirstOrDefault();
 
-                if (tempQuest != quest)
+                if (lastQuest != quest)
                 {
-                    tempQuest = quest;
-                    ticked = false;
+                    lastQuest = quest;
+                    reminded = false;
                 }
 
                 if (QECA_Mod.settings.oneHourLeftNotification)
                 {
-                    if (quest != null && quest.ticksUntilAcceptanceExpiry <= GenDate.TicksPerHour && !ticked)
+                    if (quest != null && quest.ticksUntilAcceptanceExpiry <= GenDate.TicksPerHour && !reminded)
                     {
-                        ticked = true;
+                        reminded = true;
                         Notify_Started();
                     }
                 }
