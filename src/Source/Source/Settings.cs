@@ -1,3 +1,4 @@
+using RimWorld;
 using Verse;
 
 namespace QuestExpirationCriticalAlert
@@ -6,7 +7,7 @@ namespace QuestExpirationCriticalAlert
     {
         public float hours = 2f;
         public bool oneHourLeftNotification = false;
-        public int TicksToAlert => (int)(2500f * hours);
+        public int TicksToAlert => (int)(GenDate.TicksPerHour * hours);
 
         public override void ExposeData()
         {
