@@ -26,7 +26,7 @@ public class QuestManager
 
 public static class GenDate
 {
-    public const int TicksPerHour = 2500;
+    public const int TicksPerHour = 2500, TicksPerDay = 60000;
     public static string ToStringTicksToPeriod(this int ticks, bool allowSeconds, bool shortForm, bool canUseDecimals, bool allowYears) => ticks / (float)TicksPerHour + " hours";
 }
 

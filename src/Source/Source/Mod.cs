@@ -58,7 +58,7 @@ namespace QuestExpirationCriticalAlert
         {
             var quests = from q in Find.QuestManager.questsInDisplayOrder
                                   where !q.dismissed && !q.Historical && !q.initiallyAccepted && q.State == QuestState.NotYetAccepted && q.ticksUntilAcceptanceExpiry > 0
-                                  && q.ticksUntilAcceptanceExpiry < 60000
+                                  && q.ticksUntilAcceptanceExpiry < GenDate.TicksPerDay
                                   orderby q.ticksUntilAcceptanceExpiry
                                   select q;
 
